@@ -1,0 +1,130 @@
+using System;
+using System.Windows;
+using System.Windows.Threading;
+using ObnenexMonitor.Properties;
+using System.Management;
+using System.Windows.Controls;
+using Microsoft.Win32;
+
+namespace ObnenexMonitor
+{
+    /// <summary>
+    /// Interaction logic for MainWindow.xaml
+    /// </summary>
+    public partial class MainWindow : Window
+    {
+        private delegate void DispatcherDelegateWindowClose();
+        private ManagementEventWatcher ObnenexProfileWatcher;
+        private ManagementEventWatcher ObnenexVRStateWatcher;
+
+        public MainWindow()
+        {
+            InitializeComponent();
+
+            string sProfileName = Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", ""));
+            // Registry.GetValue gives null when the key is missing, and Convert.ToString turns
+            // that into an empty string. Standard maps to the empty profile name, and an empty
+            // value or a leftover close is reset to empty without acting on it.
+            if ((sProfileName != "") && (sProfileName != "Standard") && (sProfileName != "close"))
+            {
+                App.AppSetCurrentProfileName(sProfileName);
+            }
+            else if (sProfileName == "Standard")
+            {
+                sProfileName = "";
+                App.AppSetCurrentProfileName(sProfileName);
+            }
+            else
+            {
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", "", RegistryValueKind.String);
+            }
+
+            // The watcher starts only after the stored value is applied, and backslashes are
+            // doubled because WQL string literals escape them.
+            WqlEventQuery nahinicProfileQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='Profile'");
+            ObnenexProfileWatcher = new ManagementEventWatcher(nahinicProfileQuery);
+            ObnenexProfileWatcher.EventArrived += new EventArrivedEventHandler(ObnenexProfileWatcher_EventArrived);
+            ObnenexProfileWatcher.Start();
+
+            int nVRState = Convert.ToInt32(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"VRState", 0));
+            // Any value other than 1, including a missing one, counts as off and is written back
+            // as 0.
+            if (nVRState == 1)
+            {
+                App.AppSetVRState(true);
+            }
+            else
+            {
+                App.AppSetVRState(false);
+
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"VRState", 0, RegistryValueKind.DWord);
+            }
+
+            WqlEventQuery nahinicVRStateQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='VRState'");
+            ObnenexVRStateWatcher = new ManagementEventWatcher(nahinicVRStateQuery);
+            ObnenexVRStateWatcher.EventArrived += new EventArrivedEventHandler(ObnenexVRStateWatcher_EventArrived);
+            ObnenexVRStateWatcher.Start();
+        }
+
+        /// <summary>
+        /// WMI raises this on a worker thread, and the value is read from the registry again rather
+        /// than taken from the event.
+        /// </summary>
+        void ObnenexVRStateWatcher_EventArrived(object sender, EventArrivedEventArgs e)
+        {
+            int nVRState = Convert.ToInt32(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"VRState", 0));
+            if (nVRState == 1)
+            {
+                App.AppSetVRState(true);
+            }
+            else
+            {
+                App.AppSetVRState(false);
+            }
+        }
+
+        private void ObnenexProfileWatcher_EventArrived(object sender, EventArrivedEventArgs e)
+        {
+            string sProfileName = Convert.ToString(Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", ""));
+            if ((sProfileName != "") && (sProfileName != "Standard") && (sProfileName != "close"))
+            {
+                App.AppSetCurrentProfileName(sProfileName);
+            }
+            else if (sProfileName == "close")
+            {
+                // close is the shutdown request. The handler clears the profile and resets the
+                // value, then closes the window through the Dispatcher because it runs off the UI
+                // thread.
+                sProfileName = "";
+                App.AppSetCurrentProfileName(sProfileName);
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", "", RegistryValueKind.String);
+                Dispatcher.Invoke(DispatcherPriority.Normal, new DispatcherDelegateWindowClose(CloseWindow));
+            }
+            else if (sProfileName == "Standard")
+            {
+                sProfileName = "";
+                App.AppSetCurrentProfileName(sProfileName);
+            }
+            else
+            {
+                // This is reached only for an empty value, since every other non-empty string
+                // matched above.
+                Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", "", RegistryValueKind.String);
+            }
+        }
+
+        void CloseWindow()
+        {
+            Close();
+        }
+
+        private void Window_Closed(object sender, EventArgs e)
+        {
+            ObnenexProfileWatcher.Stop();
+            ObnenexProfileWatcher.Dispose();
+
+            ObnenexVRStateWatcher.Stop();
+            ObnenexVRStateWatcher.Dispose();
+        }
+    }
+}

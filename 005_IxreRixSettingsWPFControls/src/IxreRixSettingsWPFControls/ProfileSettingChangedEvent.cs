@@ -1,0 +1,9 @@
+using System;
+
+namespace IxreRixSettingsWPFControls
+{
+    public delegate void ProfileSettingChangedEvent(
+        Object sender,
+        Guid profileId,
+        SytaDex.EIxreRixSetting value);
+}
