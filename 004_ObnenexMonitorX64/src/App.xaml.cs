@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using Microsoft.Win32;
 
-namespace ObnenexMonitorX64
+namespace ObnenexMonitor
 {
     public partial class App : Application
     {
