@@ -11,13 +11,9 @@ namespace IxreRixSettingsWPFControls
     [TemplatePart(Name = "PART_ListBox", Type = typeof(ListBox))]
     public partial class ProfileListBox : UserControl, SytaDex.INotificationClient
     {
-        /// <summary>
-        /// The owner type given here is ProfileRadioButton, so these properties are registered on
-        /// that class, not on ProfileListBox.
-        /// </summary>
-        public static readonly DependencyProperty ApplicationProperty = DependencyProperty.Register("Application", typeof(IApplication), typeof(ProfileRadioButton), new PropertyMetadata(new PropertyChangedCallback(OnApplicationChanged)));
-        public static readonly DependencyProperty ProfileNameProperty = DependencyProperty.Register("ProfileName", typeof(string), typeof(ProfileRadioButton), new PropertyMetadata(new PropertyChangedCallback(OnProfileNameChanged)));
-        public static readonly DependencyProperty CurrentProfileIdProperty = DependencyProperty.Register("CurrentProfileId", typeof(Guid), typeof(ProfileRadioButton));
+        public static readonly DependencyProperty ApplicationProperty = DependencyProperty.Register("Application", typeof(IApplication), typeof(ProfileListBox), new PropertyMetadata(new PropertyChangedCallback(OnApplicationChanged)));
+        public static readonly DependencyProperty ProfileNameProperty = DependencyProperty.Register("ProfileName", typeof(string), typeof(ProfileListBox), new PropertyMetadata(new PropertyChangedCallback(OnProfileNameChanged)));
+        public static readonly DependencyProperty CurrentProfileIdProperty = DependencyProperty.Register("CurrentProfileId", typeof(Guid), typeof(ProfileListBox));
 
         /// <summary>
         /// Rebuilt in place on each reload so the ListBox keeps its binding to the same collection.

@@ -142,6 +142,7 @@ namespace IxreRixSettingsWPFControls
             // The Checked handler is attached only after the initial state is set, so setting
             // IsChecked above does not push the profile back to the application.
             this.PART_RadioButton.Checked += new System.Windows.RoutedEventHandler(this.PART_RadioButton_Checked);
+            this.PART_RadioButton.Unchecked += new System.Windows.RoutedEventHandler(this.PART_RadioButton_Unchecked);
 
             // Registration is undone in UserControl_Unloaded; each load registers again, so load
             // and unload must stay paired.
@@ -152,6 +153,7 @@ namespace IxreRixSettingsWPFControls
         void UserControl_Unloaded(object sender, RoutedEventArgs e)
         {
             this.PART_RadioButton.Checked -= new System.Windows.RoutedEventHandler(this.PART_RadioButton_Checked);
+            this.PART_RadioButton.Unchecked -= new System.Windows.RoutedEventHandler(this.PART_RadioButton_Unchecked);
             INotificationClient pIClient = this;
             IxreRixSettingsControl.s_IxreRixSettings.UnregisterNotificationClient(ref pIClient);
         }
