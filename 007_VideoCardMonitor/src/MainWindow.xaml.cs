@@ -550,6 +550,19 @@ namespace VideoCardMonitor
         public int RPM_Percent;
     }
 
+    /// <summary>
+    /// A display adapter as WMI lists it, with the ids taken from its PNPDeviceID.
+    /// </summary>
+    public struct WMI_VGA
+    {
+        public string Name;
+        public string PNPDeviceID;
+        public string VID;
+        public string DID;
+        public string SSID;
+        public string SVID;
+    }
+
     public struct VoltageSetting
     {
         public int Voltage_OC;
