@@ -20,7 +20,7 @@ namespace EyeRest
         /// <summary>
         /// Sample points a side of the grid read from the screen.
         /// </summary>
-        const int SAMPLE_GRID = 16;
+        const int SAMPLE_GRID = 8;
 
         static Gdi32dll.RAMP[] Array_Ramps = null;
         static int[] Array_SampleX = null;
