@@ -10,16 +10,12 @@ namespace EyeRest
     {
         /// <summary>
         /// Fills the ramp from the embedded resource Ramps\name.txt: 256 lines of "red green blue",
-        /// each 0 to 65535. An unknown name leaves the ramp as it was.
+        /// each 0 to 65535.
         /// </summary>
         public static void ReadResourceRamp(ref Gdi32dll.RAMP ramp, string name)
         {
             using (Stream stream = typeof(FileAccess).Assembly.GetManifestResourceStream("EyeRest.Ramps." + name + ".txt"))
             {
-                if (stream == null)
-                {
-                    return;
-                }
                 using (StreamReader reader = new StreamReader(stream))
                 {
                     for (int i = 0; i < 256; i++)

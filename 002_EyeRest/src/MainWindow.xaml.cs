@@ -116,8 +116,8 @@ namespace EyeRest
 
 
         /// <summary>
-        /// Unlike startup, every value except 255 is passed on, including 0. The call is made on
-        /// the WMI thread.
+        /// Unlike startup, every value except 255 is passed on, including 0. The call is handed
+        /// from the WMI thread to the window's Dispatcher.
         /// </summary>
         private void SceneModeWatcher_EventArrived(object sender, System.Management.EventArrivedEventArgs e)
         {
@@ -126,7 +126,7 @@ namespace EyeRest
 
             if (SceneMode != 255)
             {
-                App.SetSceneMode(SceneMode);
+                this.Dispatcher.Invoke(new Action(() => App.SetSceneMode(SceneMode)));
             }
             else
             {

@@ -24,17 +24,5 @@ namespace Apps.Tests
                 Assert.Equal(lines[i], ramp.Red[i] + " " + ramp.Green[i] + " " + ramp.Blue[i]);
             }
         }
-
-        [Fact]
-        public void ReadResourceRamp_UnknownNameLeavesTheRampAsItWas()
-        {
-            Gdi32dll.RAMP ramp = new Gdi32dll.RAMP(0);
-            ramp.Red[10] = 1234;
-
-            EyeRest.FileAccess.ReadResourceRamp(ref ramp, "cinema");
-
-            Assert.Equal(1234, ramp.Red[10]);
-            Assert.All(ramp.Green, value => Assert.Equal(0, value));
-        }
     }
 }
