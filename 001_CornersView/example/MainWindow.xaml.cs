@@ -16,7 +16,8 @@ namespace CornersViewExample
 
         /// <summary>
         /// The numbers go to the control as typed; it ignores a count other than five or a value
-        /// outside 0.2..1. Text that is not a number is not applied.
+        /// outside 0.2..1. Text that is not a number, or a number too large for a float, is not
+        /// applied.
         /// </summary>
         private void Apply_Click(object sender, RoutedEventArgs e)
         {
@@ -26,6 +27,9 @@ namespace CornersViewExample
                 Chart.ArrayLevels = Array.ConvertAll(parts, s => float.Parse(s, CultureInfo.InvariantCulture));
             }
             catch (FormatException)
+            {
+            }
+            catch (OverflowException)
             {
             }
         }
