@@ -145,10 +145,9 @@ namespace IxreRixSettingsWPFControls
                 lock (this.audioPlayer)
                 {
                     audioPlayer.Dispose();
-                    // Unlike Play, this does not call SetMMDevice, so the new player never gets
-                    // the MMDeviceId setting.
                     audioPlayer = new AudioDeviceManager.ObnenexAudioPlayer();
                     audioPlayer.IsLooped = true;
+                    audioPlayer.SetMMDevice(MMDeviceId);
                     audioPlayer.Load(NSLoopedAudioFile);
                     audioPlayer.AudioStopped += ObnenexAudioPlayer_AudioStopped;
 

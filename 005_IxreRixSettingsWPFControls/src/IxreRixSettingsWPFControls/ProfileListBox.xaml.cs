@@ -39,13 +39,41 @@ namespace IxreRixSettingsWPFControls
             }
         }
 
+        /// <summary>
+        /// Selects the list's own item for the application's current profile. _profile is that
+        /// item before it is selected, so the selection handler does not set it on the application.
+        /// </summary>
         private void UpdateSelectedProfile()
         {
+            if (Application == null)
+            {
+                return;
+            }
+
+            IProfile profile = null;
+            Application.GetProfile(out profile);
+
+            _profile = null;
+
+            if (profile != null)
+            {
+                NSProfile current = new NSProfile(profile);
+                CurrentProfileId = current.ID;
+
+                int index = _profiles.IndexOf(current);
+                if (index >= 0)
+                {
+                    _profile = _profiles[index];
+                }
+            }
+
+            PART_ListBox.SelectedItem = _profile;
         }
 
         static void OnApplicationChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var control = (ProfileListBox)d;
+            control.UpdateSelectedProfile();
         }
 
         static void OnProfileNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)

@@ -201,14 +201,15 @@ namespace IxreRixSettingsWPFControls
 		private SytaDexExpert.IDevice _NSDevice = null;
 
 		/// <summary>
-		/// Device and profile handles are opened before the list is built so GetStore can find
-		/// them. Each Update call rebuilds the list as well, so loading builds it up to three
-		/// times. The application handle is opened only from a NSApplicationName change.
+		/// Device, profile and application handles are opened before the list is built so GetStore
+		/// can find them. Each of those calls rebuilds the list as well, so loading builds it up to
+		/// four times. A NSApplicationName change opens the application again.
 		/// </summary>
 		private void IxreRixSettingsBaseControl_Loaded(object sender, RoutedEventArgs e)
 		{
 			UpdateDeviceData(NSDeviceId);
 			UpdateProfileData(NSProfileId);
+			OnApplicationChanged(NSApplicationName);
 			UpdateInternalSettings();
 		}
 
