@@ -8,7 +8,7 @@ namespace ObnenexAPILib
     {
         private readonly List<string> _profiles = new List<string>() { "Music", "Movie", "Gaming" };
         private string _currentProfile = "Music";
-        internal bool _globalFx = false;
+        private bool _globalFx = false;
 
         public void GetAllProfiles(out Array profiles, out int count)
         {
@@ -22,17 +22,11 @@ namespace ObnenexAPILib
         }
 
         /// <summary>
-        /// Names match without regard to case; a name not in the list is refused, as the driver
-        /// refuses it.
+        /// Names match without regard to case.
         /// </summary>
         public void SetCurrentProfile(string profile)
         {
-            string name = _profiles.Find(p => String.Compare(p, profile, StringComparison.InvariantCultureIgnoreCase) == 0);
-            if (name == null)
-            {
-                throw new ArgumentException("Unknown profile: " + profile);
-            }
-            _currentProfile = name;
+            _currentProfile = _profiles.Find(p => String.Compare(p, profile, StringComparison.InvariantCultureIgnoreCase) == 0);
         }
 
         /// <summary>

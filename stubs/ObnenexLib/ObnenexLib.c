@@ -3,22 +3,19 @@
 #include <oleauto.h>
 
 static BSTR sProfileName = NULL;
-static BOOL bRenderState = FALSE;
 static BOOL bVRState = FALSE;
 
-/* Init and Uninit are cdecl; the other six are stdcall, and their bool results are one byte. */
+/* Init and Uninit are cdecl; the other three are stdcall, and their bool results are one byte. */
 void __cdecl InitObnenexSettings(void)
 {
     SysFreeString(sProfileName);
     sProfileName = SysAllocString(L"");
-    bRenderState = TRUE;
 }
 
 void __cdecl UninitObnenexSettings(void)
 {
     SysFreeString(sProfileName);
     sProfileName = NULL;
-    bRenderState = FALSE;
 }
 
 void __cdecl InitObnenexVRSettings(void)
@@ -31,12 +28,6 @@ void __cdecl UninitObnenexVRSettings(void)
     bVRState = FALSE;
 }
 
-/* The caller frees the copy it receives; before Init it receives NULL. */
-void __stdcall GetCurrentProfileName(BSTR *pstr)
-{
-    *pstr = sProfileName ? SysAllocString(sProfileName) : NULL;
-}
-
 /* The caller frees its string after the call, so a copy is kept. */
 BYTE __stdcall SetCurrentProfileName(BSTR str)
 {
@@ -45,17 +36,6 @@ BYTE __stdcall SetCurrentProfileName(BSTR str)
         return FALSE;
     SysFreeString(sProfileName);
     sProfileName = sCopy;
-    return TRUE;
-}
-
-BYTE __stdcall GetRenderState(void)
-{
-    return (BYTE)(bRenderState != FALSE);
-}
-
-BYTE __stdcall SetRenderState(BOOL bState)
-{
-    bRenderState = bState;
     return TRUE;
 }
 
