@@ -6,7 +6,8 @@ namespace EyeRest
 {
     /// <summary>
     /// Scene ramps are static and shared. rampStandard is refreshed from the live display only when
-    /// leaving STANDARD or CUSTOM, so a scene ramp is never saved as the standard one.
+    /// leaving STANDARD without the low-light ramp, or CUSTOM, so neither a scene ramp nor the
+    /// low-light ramp is ever saved as the standard one.
     /// </summary>
     public class ScenaMax
     {
@@ -137,9 +138,9 @@ namespace EyeRest
             previewScene = CurrentScene;
             CurrentScene = SceneSelection.STANDARD;
 
-            // Capture what is on screen only when leaving standard or custom. Leaving cinema, eye
-            // care or gaming keeps the earlier standard ramp.
-            if (previewScene == SceneSelection.STANDARD || previewScene == SceneSelection.CUSTOM)
+            // Capture what is on screen only when leaving standard (unless the low-light ramp is
+            // on) or custom. Leaving cinema, eye care or gaming keeps the earlier standard ramp.
+            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
 
             ResetFactoryDefault();
@@ -150,7 +151,7 @@ namespace EyeRest
             previewScene = CurrentScene;
             CurrentScene = SceneSelection.CINEMA;
 
-            if (previewScene == SceneSelection.STANDARD || previewScene == SceneSelection.CUSTOM)
+            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
 
             // Cinema has no fixed ramp; the HDR timer drives it. Brightness then takes the level
@@ -167,7 +168,7 @@ namespace EyeRest
             previewScene = CurrentScene;
             CurrentScene = SceneSelection.EYECARE;
 
-            if (previewScene == SceneSelection.STANDARD|| previewScene == SceneSelection.CUSTOM)
+            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
             // HDR must stop before the fixed ramp is set, or its timer keeps calling
             // AdjustHdr.SetGamma.
@@ -186,7 +187,7 @@ namespace EyeRest
             previewScene = CurrentScene;
             CurrentScene = SceneSelection.GAMING;
 
-            if (previewScene == SceneSelection.STANDARD || previewScene == SceneSelection.CUSTOM)
+            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
             DisableDynamicHdr();
 
@@ -227,6 +228,7 @@ namespace EyeRest
             rampCurrent = rampStandard;
 
             SetGammaRamp(ref rampStandard);
+            isLowLightEnabled = false;
             // Auto brightness adjustment
             if (Brightness.IsEnabled == true && standardBrightness != 0)
             {
@@ -240,6 +242,7 @@ namespace EyeRest
                     rampCurrent = rampLowLight;
 
                     SetGammaRamp(ref rampLowLight);
+                    isLowLightEnabled = true;
                 }
             }
         }
@@ -279,6 +282,10 @@ namespace EyeRest
             timerDynamicHdr.Stop();
 
             timerDetectCurrent.Stop();
+
+            // The screen DC from GetDC goes back once nothing reads or writes ramps any more.
+            User32dll.ReleaseDC(IntPtr.Zero, DesktopDC);
+            DesktopDC = IntPtr.Zero;
         }
 
         #endregion
@@ -310,6 +317,7 @@ namespace EyeRest
                         double t = (double)(standardBrightness) / Brightness.BrightnessLevel[Brightness.BrightnessLevel.Length - 1];
                         // For example, top level 100 and current 39 gives 0.39, which selects the
                         // low-light ramp.
+                        isLowLightEnabled = t < 0.4;
                         if (t < 0.4)
                         {
                             SetGammaRamp(ref rampLowLight);
@@ -321,7 +329,7 @@ namespace EyeRest
                     }
                 }
                 // For custom, the brightness is only recorded; the ramp is left alone.
-                if ((CurrentScene == SceneSelection.CUSTOM && previewScene == SceneSelection.STANDARD)|| previewScene == SceneSelection.CUSTOM)
+                if (CurrentScene == SceneSelection.CUSTOM && (previewScene == SceneSelection.STANDARD || previewScene == SceneSelection.CUSTOM))
                 {
                     if (customBrightness != Brightness.CurrentBrightness)
                     {
@@ -366,6 +374,11 @@ namespace EyeRest
 
         //HDR Varaibles 明碼
         public static bool isHdrEnabled = false;
+
+        /// <summary>
+        /// True while the standard scene shows the low-light ramp in place of rampStandard.
+        /// </summary>
+        bool isLowLightEnabled = false;
 
         static internal Gdi32dll.RAMP rampEyeCare = new Gdi32dll.RAMP(0);
         static internal Gdi32dll.RAMP rampGaming = new Gdi32dll.RAMP(0);
