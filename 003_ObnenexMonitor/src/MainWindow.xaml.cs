@@ -105,10 +105,11 @@ namespace ObnenexMonitor
                 sProfileName = "";
                 App.AppSetCurrentProfileName(sProfileName);
             }
-            else
+            else if (Registry.GetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", null) == null)
             {
-                // This is reached only for an empty value, since every other non-empty string
-                // matched above.
+                // This is reached only for an empty or missing value, since every other non-empty
+                // string matched above. Only a missing value is written: writing an empty one
+                // again would raise this event again.
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", "", RegistryValueKind.String);
             }
         }
