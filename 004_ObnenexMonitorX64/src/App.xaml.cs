@@ -58,10 +58,12 @@ namespace ObnenexMonitor
         {
             try
             {
-                RegistryKey RootHKey = RegistryKey.OpenBaseKey(hKey, hKeyView);
-                RegistryKey MyKey = RootHKey.OpenSubKey(sRegPath, false);
-                if (MyKey != null)
-                    return MyKey.GetValue(sValueName, null);
+                using (RegistryKey RootHKey = RegistryKey.OpenBaseKey(hKey, hKeyView))
+                using (RegistryKey MyKey = RootHKey.OpenSubKey(sRegPath, false))
+                {
+                    if (MyKey != null)
+                        return MyKey.GetValue(sValueName, null);
+                }
             }
             catch
             {
@@ -75,9 +77,11 @@ namespace ObnenexMonitor
         {
             try
             {
-                RegistryKey RootHKey = RegistryKey.OpenBaseKey(hKey, hKeyView);
-                RegistryKey MyKey = RootHKey.CreateSubKey(sRegPath);
-                if (MyKey != null) MyKey.SetValue(sValueName, sResult);
+                using (RegistryKey RootHKey = RegistryKey.OpenBaseKey(hKey, hKeyView))
+                using (RegistryKey MyKey = RootHKey.CreateSubKey(sRegPath))
+                {
+                    if (MyKey != null) MyKey.SetValue(sValueName, sResult);
+                }
             }
             catch
             {
@@ -130,11 +134,14 @@ namespace ObnenexMonitor
                 {
                     try
                     {
-                        // This overwrites sNH3DefaultProfile with the profile being replaced.
-                        NH3Controller.GetCurrentProfile(out sNH3DefaultProfile);
-                        if (String.Compare(sNH3DefaultProfile, sProfileName, StringComparison.InvariantCultureIgnoreCase) != 0)
+                        // sNH3DefaultProfile takes the profile being replaced, only once the switch
+                        // is made.
+                        string sCurrentProfile;
+                        NH3Controller.GetCurrentProfile(out sCurrentProfile);
+                        if (String.Compare(sCurrentProfile, sProfileName, StringComparison.InvariantCultureIgnoreCase) != 0)
                         {
                             NH3Controller.SetCurrentProfile(sProfileName);
+                            sNH3DefaultProfile = sCurrentProfile;
                         }
                     }
                     catch
