@@ -74,7 +74,8 @@ namespace CornersView {
 
         /// <summary>
         /// Values must lie in 0.2 to 1. They are mapped to 0..1 of the outer-ring radius by (v -
-        /// 0.2) / 0.8, so 0.5 gives 0.375 and 1 gives 1. An array of any other length is ignored.
+        /// 0.2) / 0.8, so 0.5 gives 0.375 and 1 gives 1. An array of any other length, or with any
+        /// value out of range, is ignored whole.
         /// </summary>
         public float[] ArrayLevels {
             set {
@@ -83,8 +84,10 @@ namespace CornersView {
                         if (value[i] < 0.2f || value[i] > 1f) { 
                             return; 
                         }
-                        // Array_Levels entries are created in the Loaded handler, so assigning
-                        // before Loaded throws. Index is rewritten because Init_CornerPoints
+                    }
+                    for (int i = 0; i < 5; i++) {
+                        // Array_Levels entries are created in the constructor, so values can be
+                        // assigned before Loaded. Index is rewritten because Init_CornerPoints
                         // reorders the array.
                         Array_Levels[i].Index = i;
                         // The previously accepted value, normalized the same way, becomes the
@@ -106,6 +109,10 @@ namespace CornersView {
 
 		public MainLayout() {
 			this.InitializeComponent();
+			for (int i = 0; i < 5; i++) {
+				Array_Levels[i] = new Levels();
+			}
+			backgroundWorker.RunWorkerCompleted += WorkerCompleted;
 		}
 
         private void Canvas_MainLayout_Loaded(object sender, RoutedEventArgs e) {
@@ -157,9 +164,9 @@ namespace CornersView {
                 // assignment starts the worker.
                 backgroundWorker.DoWork += DoWork;
                 backgroundWorker.ProgressChanged += WorkerProgressChanged;
-                // This matches the initial Array_RecordLevels, so old and new values are equal and
-                // the shape appears at rest at 0.375 of the radius.
-                ArrayLevels = new float[5] { 0.5f, 0.5f, 0.5f, 0.5f, 0.5f };
+                // This re-applies Array_RecordLevels, so old and new values are equal and the shape
+                // appears at rest at the levels last accepted (0.375 of the radius if none was).
+                ArrayLevels = Array_RecordLevels;
                 #endregion
             }
         }
@@ -182,6 +189,15 @@ namespace CornersView {
 		private void WorkerProgressChanged(object sender, ProgressChangedEventArgs e) {
 			if (e.ProgressPercentage < 32) {
 				this.InvalidateVisual();
+			}
+		}
+		/// <summary>
+		/// New levels set after the loop ended but while the worker still counted as busy reset
+		/// RunIndex without a worker to pace them, so the worker starts again here.
+		/// </summary>
+		private void WorkerCompleted(object sender, RunWorkerCompletedEventArgs e) {
+			if (RunIndex >= 0 && RunIndex < 32) {
+				backgroundWorker.RunWorkerAsync();
 			}
 		}
 
@@ -310,7 +326,8 @@ namespace CornersView {
 			#endregion
 			if (backgroundWorker != null) {
 				// Resetting RunIndex restarts the sequence. If the worker is still running, it
-				// goes on pacing the new sequence, because RunWorkerAsync on a busy worker throws.
+				// goes on pacing the new sequence, because RunWorkerAsync on a busy worker throws;
+				// if its loop has already ended, WorkerCompleted starts it again.
 				RunIndex = 0;
 				if (!backgroundWorker.IsBusy) {
 					backgroundWorker.RunWorkerAsync();
@@ -318,14 +335,12 @@ namespace CornersView {
 			}
 		}
 		/// <summary>
-		/// The shape is drawn first and the guide outlines over it. UIRefresh runs only while the
-		/// worker is busy, since RunIndex moves only there.
+		/// The shape is drawn first and the guide outlines over it. UIRefresh draws the shape on
+		/// every render, and moves RunIndex on only while an animation runs.
 		/// </summary>
 		protected override void OnRender(DrawingContext DC) {
             if (ViewSize > 0) {
-                if (backgroundWorker.IsBusy) {
-                    UIRefresh(DC);
-                }
+                UIRefresh(DC);
                 DrawBaseCorner(DC);
             }
 		}
@@ -346,10 +361,10 @@ namespace CornersView {
 			#endregion
 			#region "Lines"
 			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), Array_BaseLayerPoints[3].CornerPoint[0]);
-			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), new Point(678, 290));
-			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), new Point(533, 665));
-			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), new Point(149, 666));
-			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), new Point(3, 288));
+			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), Array_BaseLayerPoints[3].CornerPoint[1]);
+			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), Array_BaseLayerPoints[3].CornerPoint[2]);
+			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), Array_BaseLayerPoints[3].CornerPoint[3]);
+			DC.DrawLine(new Pen(BrushBaseColor, 3), new Point(ViewCenterX, ViewCenterY), Array_BaseLayerPoints[3].CornerPoint[4]);
 			#endregion
 		}
 		private void UIRefresh(DrawingContext DC) {
