@@ -94,11 +94,12 @@ namespace ObnenexMonitor
             {
                 // close is the shutdown request. The handler clears the profile and resets the
                 // value, then closes the window through the Dispatcher because it runs off the UI
-                // thread.
+                // thread. The close is queued, not waited for, because Window_Closed stops this
+                // watcher, which waits for this handler.
                 sProfileName = "";
                 App.AppSetCurrentProfileName(sProfileName);
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"Profile", "", RegistryValueKind.String);
-                Dispatcher.Invoke(DispatcherPriority.Normal, new DispatcherDelegateWindowClose(CloseWindow));
+                Dispatcher.BeginInvoke(DispatcherPriority.Normal, new DispatcherDelegateWindowClose(CloseWindow));
             }
             else if (sProfileName == "Standard")
             {
