@@ -327,8 +327,9 @@ namespace VideoCardMonitor
                 // Lists every display adapter WMI knows; one with a missing Name or PNPDeviceID
                 // throws NullReferenceException, which the ManagementException handler below does
                 // not catch.
-                ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_VideoController");         
-                foreach (ManagementObject share in searcher.Get())
+                using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_VideoController"))
+                using (ManagementObjectCollection collection = searcher.Get())
+                foreach (ManagementObject share in collection)
                 {                  
                     WMI_VGA Temp_VGA = default(WMI_VGA);
                     Temp_VGA.Name = share["Name"].ToString();
@@ -880,6 +881,7 @@ namespace VideoCardMonitor
         /// <param name="bAuto">Normal Mode or hotkey</param>
         public void Set_VR_VirtualMode(bool bAuto = false)
         {
+            VGA_Mode = "VR";
             // A user-started mode change (bAuto false) cancels Very Cool and its wait; a hotkey or
             // automatic change keeps them.
             if (!bAuto)

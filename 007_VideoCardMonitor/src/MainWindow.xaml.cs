@@ -27,6 +27,11 @@ namespace VideoCardMonitor
         public Class_Fun_VGA Fun_VGA;
 
         private System.Timers.Timer AppTimer = null;
+        /// <summary>
+        /// Held by each Monitor tick and by Window_Closed while it stops the timer, so no tick runs
+        /// once the window is closing.
+        /// </summary>
+        private readonly object MonitorLock = new object();
 
         private ManagementEventWatcher DebugModeWatcher = null;
         private ManagementEventWatcher VRModeWatcher = null;
@@ -154,7 +159,11 @@ namespace VideoCardMonitor
                     }
                     else
                     {
+                        // The same VR settings as the VRMode handler applies.
                         Fun_VGA.Set_VR_VirtualMode(false);
+                        Fun_VGA.Set_G_Sync_State(false);
+                        Fun_VGA.Set_ZeroFrozr(false);
+                        Fun_VGA.bVGA_FanMonitor = true;
                     }
                     
                     WqlEventQuery QueryVGAMode = new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\PELRAVEL\\\\ActiveX_Service\\\\" + App.sAppTitleName + "' AND ValueName='VRMode'");
@@ -175,14 +184,22 @@ namespace VideoCardMonitor
         //Refresh HW monitor data
         private void OnTimedEvent(object sender, EventArgs e)
         {
-            // A failed poll is dropped, and the next tick one second later tries again.
-            try
+            // A failed poll is dropped, and the next tick one second later tries again. A tick
+            // queued before the timer was stopped does nothing.
+            lock (MonitorLock)
             {
-                Fun_VGA.Monitor();                
-            }
-            catch (Exception)
-            {
+                if (!AppTimer.Enabled)
+                {
+                    return;
+                }
+                try
+                {
+                    Fun_VGA.Monitor();                
+                }
+                catch (Exception)
+                {
 
+                }
             }
         }
 
@@ -254,8 +271,9 @@ namespace VideoCardMonitor
             // happens.
             if (iVGAMode == 255)
             {
-                // Close must run on the UI thread that owns the window.
-                this.Dispatcher.Invoke(System.Windows.Threading.DispatcherPriority.Normal, new DispatcherDelegateWindowClose(CloseWindow)); 
+                // Close must run on the UI thread that owns the window. It is queued, not waited
+                // for, because Window_Closed stops this watcher, which waits for this handler.
+                this.Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new DispatcherDelegateWindowClose(CloseWindow)); 
             }
         }
 
@@ -368,6 +386,10 @@ namespace VideoCardMonitor
         /// </summary>
         private void Window_Closed(object sender, EventArgs e)
         {
+            // Created whatever the support, so released whatever the support.
+            VgaModeWatcher.Stop();
+            VgaModeWatcher.Dispose();
+
             if (Fun_VGA.Support_VGA)
             {
                 // These two watchers are null when the tool started in debug mode.
@@ -383,17 +405,17 @@ namespace VideoCardMonitor
                     VRModeWatcher.Dispose();
                 }
 
-                VgaModeWatcher.Stop();
-                VgaModeWatcher.Dispose();
-                
                 Fun_VGA.Set_None_Mode(false);
                 Fun_VGA.Set_G_Sync_State(bGSyncDefault);
                 Fun_VGA.Set_ZeroFrozr(true);
                 Fun_VGA.bVGA_FanMonitor = false;
 
                 // Not null here, because Support_VGA is true only after Init_VGA succeeded and the
-                // timer was created.
-                AppTimer.Enabled = false;
+                // timer was created. Taking the lock waits for a running tick.
+                lock (MonitorLock)
+                {
+                    AppTimer.Enabled = false;
+                }
             }
 
             if (Fun_VGA != null)
