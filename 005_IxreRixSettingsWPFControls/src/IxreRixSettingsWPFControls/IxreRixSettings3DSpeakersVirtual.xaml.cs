@@ -180,15 +180,21 @@ namespace IxreRixSettingsWPFControls {
 					//show the speakers
 					btn.Visibility = Visibility.Visible;
 				}
-
-				// Writes are allowed again only after every speaker has been placed.
-				this.SettingsHandler.IsMuted = false;
 			}
-			catch (COMException) {
+			catch (COMException exception) {
+				Console.Out.WriteLine("Error ! Not supported settings: " + exception.Message);
+			}
+			finally {
+				// Writes are allowed again only after every speaker has been placed, or the
+				// loading failed.
+				this.SettingsHandler.IsMuted = false;
 			}
 		}
 
 		private void UpdateSpeakersMMdevice() {
+			// Before Loaded builds the default list there may be none; Loaded copies the id then.
+			if (NSSpeakers == null)
+				return;
 			foreach (NSSpeaker spk in NSSpeakers) {
 				spk.MMDeviceId = MMDeviceID;
 			}
@@ -267,10 +273,11 @@ namespace IxreRixSettingsWPFControls {
 				var speakerButton = (IxreRixSettingsSpeakerButton)sender;
 				var speaker = getSpeakerFromButton(speakerButton);
 
+				// Set here, before the thread starts, so a quick mouse up always clears it.
+				speakerButton.IsDragging = true;
 				// Allow to the user time to release the mouse button to consider this event as a click instead of a drag
 				Thread thread = new Thread(new ThreadStart(delegate () {
 					if (this != null) {
-						speakerButton.IsDragging = true;
 						Thread.Sleep(120);
 						// The cursor, button state and looping audio are changed back on the UI
 						// thread.
@@ -303,7 +310,7 @@ namespace IxreRixSettingsWPFControls {
 
 			speakerButton.IsDragging = false;
 			speakerButton.IsMovable = false;
-			Mouse.OverrideCursor = Cursors.Arrow;
+			Mouse.OverrideCursor = null;
 
 			speaker.StopLoopAudio();
 		}
@@ -326,7 +333,7 @@ namespace IxreRixSettingsWPFControls {
 
 			speakerButton.IsDragging = false;
 			speakerButton.IsMovable = false;
-			Mouse.OverrideCursor = Cursors.Arrow;
+			Mouse.OverrideCursor = null;
 
 			speaker.Play();
 		}
@@ -388,7 +395,7 @@ namespace IxreRixSettingsWPFControls {
 			Canvas.SetTop(speakerButton, np.Y - height / 2);
 			Canvas.SetRight(speakerButton, 0);
 			Canvas.SetBottom(speakerButton, 0);
-			speakerButton.Content = (int)speaker.NSRadAngle;
+			speakerButton.Content = (int)Math.Round(speaker.NSRadAngle * (180 / Math.PI));
 		}
 
 		/// <summary>
@@ -485,10 +492,10 @@ namespace IxreRixSettingsWPFControls {
 
 				//Retrieve the shift between the mouse position and the speaker position
 				double newAngle = ComputeMouseAngle();
-				// The mouse angle is clamped to the driver's limits before it is stored and
-				// written.
-				newAngle = Math.Min(newAngle, max);
-				newAngle = Math.Max(newAngle, min);
+				// The mouse angle is clamped to the driver's limits, which are in degrees, before
+				// it is stored and written.
+				newAngle = Math.Min(newAngle, max * (Math.PI / 180));
+				newAngle = Math.Max(newAngle, min * (Math.PI / 180));
 				speakerButton.Speaker.NSRadAngle = newAngle;
 				UpdateSpeakerAngle(speakerButton.Speaker);
 

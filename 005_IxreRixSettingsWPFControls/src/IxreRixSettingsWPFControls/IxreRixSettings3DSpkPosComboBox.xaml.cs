@@ -89,6 +89,8 @@ namespace IxreRixSettingsWPFControls {
 		/// <param name="sender">Standard XAML events</param>
 		/// <param name="e">Standard XAML events</param>
 		private void IxreRixSettingsBaseControl_Unloaded(object sender, RoutedEventArgs e) {
+			// Loaded attaches the handler again, so it is removed here.
+			PART_IxreRixSettings3DSpkPosComboBox.SelectionChanged -= PART_IxreRixSettings3DSpkPosComboBox_SelectionChanged;
 			//Make sure we don't have our timer stil going
 			lock (this) {
 				// The lock is shared with Notify, so a timer cannot be created or reset while it
@@ -133,25 +135,32 @@ namespace IxreRixSettingsWPFControls {
 			this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => {
 
 				// While muted, the SelectionChanged raised by setting SelectedItem returns early
-				// in UpdateNS3DSpkPos, so the driver is not written again.
+				// in UpdateNS3DSpkPos, so the driver is not written again. A failed driver read
+				// still unmutes, so later user selections are written.
 				SettingsHandler.IsMuted = true;
-				bool isNotFound = true;
-				//Select the right NS3DSpkPos
-				foreach (NS3DSpkPos ns3DSpkPos in ns3DSpkPosList) {
-					// If more than one preset matches the driver, the last one in the list is
-					// selected.
-					if (ns3DSpkPos.IsNS3DSpkPosSelected(SettingsHandler)) {
-						PART_IxreRixSettings3DSpkPosComboBox.SelectedItem = ns3DSpkPos;
-						isNotFound = false;
+				try {
+					bool isNotFound = true;
+					//Select the right NS3DSpkPos
+					foreach (NS3DSpkPos ns3DSpkPos in ns3DSpkPosList) {
+						// If more than one preset matches the driver, the last one in the list is
+						// selected.
+						if (ns3DSpkPos.IsNS3DSpkPosSelected(SettingsHandler)) {
+							PART_IxreRixSettings3DSpkPosComboBox.SelectedItem = ns3DSpkPos;
+							isNotFound = false;
+						}
+					}
+
+					if (isNotFound) {
+						// No match found - remove selection
+						PART_IxreRixSettings3DSpkPosComboBox.SelectedItem = null;
 					}
 				}
-
-				if (isNotFound) {
-					// No match found - remove selection
-					PART_IxreRixSettings3DSpkPosComboBox.SelectedItem = null;
+				catch (COMException exception) {
+					Console.Out.WriteLine("Error ! Not supported settings: " + exception.Message);
 				}
-
-				SettingsHandler.IsMuted = false;
+				finally {
+					SettingsHandler.IsMuted = false;
+				}
 			}));
 		}
 

@@ -77,6 +77,11 @@ namespace IxreRixSettingsWPFControls
         private double defRadAngle = 30.0;
         private EAudioMask audioMask = EAudioMask.k_STEREO;
         private AudioDeviceManager.ObnenexAudioPlayer audioPlayer;
+        /// <summary>
+        /// Guards audioPlayer, which Play and StartLoopAudio replace, so it is never itself the
+        /// object locked.
+        /// </summary>
+        private readonly object audioPlayerLock = new object();
 
         public NSSpeaker()
         {
@@ -106,12 +111,9 @@ namespace IxreRixSettingsWPFControls
         {
             try
             {
-                // The lock is taken on the old player object, and the field then points to a new
-                // one. Later callers lock on that new object, so calls running before and after
-                // the swap do not exclude each other.
-                audioPlayer.Stop();
-                lock (this.audioPlayer)
+                lock (this.audioPlayerLock)
                 {
+                    audioPlayer.Stop();
                     audioPlayer.Dispose();
                     audioPlayer = new AudioDeviceManager.ObnenexAudioPlayer();
                     audioPlayer.IsLooped = false;
@@ -141,9 +143,9 @@ namespace IxreRixSettingsWPFControls
                 if (NSLoopedAudioFile == null)
                     return;
 
-                audioPlayer.Stop();
-                lock (this.audioPlayer)
+                lock (this.audioPlayerLock)
                 {
+                    audioPlayer.Stop();
                     audioPlayer.Dispose();
                     audioPlayer = new AudioDeviceManager.ObnenexAudioPlayer();
                     audioPlayer.IsLooped = true;
@@ -166,7 +168,7 @@ namespace IxreRixSettingsWPFControls
         {
             try
             {
-                lock (this.audioPlayer)
+                lock (this.audioPlayerLock)
                 {
                     audioPlayer.Stop();
                 }
@@ -178,7 +180,7 @@ namespace IxreRixSettingsWPFControls
 
         private void ObnenexAudioPlayer_AudioStopped(object sender, EventArgs e)
         {
-            lock (audioPlayer)
+            lock (audioPlayerLock)
             {
                 audioStopped();
             }

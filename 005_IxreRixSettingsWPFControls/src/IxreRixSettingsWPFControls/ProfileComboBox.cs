@@ -99,8 +99,7 @@ namespace IxreRixSettingsWPFControls
 
             control.RegisterNotificationClient(ref client);
 
-            // LoadApplocation registers this client again, so the engine sees two registrations
-            // per load but only one unregistration on unload.
+            // Registered once per load, as Unloaded unregisters once.
             LoadApplocation();
             LoadProfiles();
 
@@ -210,15 +209,14 @@ namespace IxreRixSettingsWPFControls
         private void LoadApplocation()
         {
             IApplication app = null;
-            IxreRixSettingsControl.s_IxreRixSettings.OpenDefaultApplication(out app);
+            // The application ApplicationName names ("Default" unless it was set before loading),
+            // or none for a null name, as OnApplicationNameChanged does.
+            if (ApplicationName != null)
+            {
+                IxreRixSettingsControl.s_IxreRixSettings.OpenApplication(ApplicationName, out app);
+            }
 
             _application = app;
-            SytaDex.Control control = IxreRixSettingsControl.s_IxreRixSettings;
-
-            // We cannot cast this because of interface events
-            SytaDex.INotificationClient client = this as SytaDex.INotificationClient;
-
-            control.RegisterNotificationClient(ref client);
 
             return;
         }

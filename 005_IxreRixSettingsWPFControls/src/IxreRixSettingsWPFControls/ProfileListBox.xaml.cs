@@ -189,8 +189,9 @@ namespace IxreRixSettingsWPFControls
         }
 
         /// <summary>
-        /// Searches the engine's list for the new profile and selects it, but does not reload
-        /// _profiles; the SelectedItem is set only if the list already holds an equal item.
+        /// Searches the engine's list for the new profile, then on the window's thread reloads
+        /// _profiles and selects the list's own item for it. _profile is that item before it is
+        /// selected, so the selection handler does not set it on the application.
         /// </summary>
         public void ProfileAdded(Guid profileId)
         {
@@ -210,7 +211,7 @@ namespace IxreRixSettingsWPFControls
 
                 if (profileId == id)
                 {
-                    _profile = new NSProfile(profile);
+                    NSProfile added = new NSProfile(profile);
 
                     System.Console.WriteLine("ProfileSelector ApplicationChanged");
 
@@ -220,7 +221,14 @@ namespace IxreRixSettingsWPFControls
                         new Action(
                             delegate()
                             {
-                                PART_ListBox.SelectedItem = _profile;
+                                LoadProfiles();
+
+                                int index = _profiles.IndexOf(added);
+                                if (index >= 0)
+                                {
+                                    _profile = _profiles[index];
+                                    PART_ListBox.SelectedItem = _profile;
+                                }
                             }));
                 }
             }

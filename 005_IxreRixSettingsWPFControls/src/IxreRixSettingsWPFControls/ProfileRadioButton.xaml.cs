@@ -62,7 +62,7 @@ namespace IxreRixSettingsWPFControls
             ProfileRadioButton prb = (ProfileRadioButton)d;
             if (prb != null)
             {
-                prb.SetProfile(e.NewValue.ToString());
+                prb.SetProfile((string)e.NewValue);
                 prb.UpdateRadioButton();
             }
         }

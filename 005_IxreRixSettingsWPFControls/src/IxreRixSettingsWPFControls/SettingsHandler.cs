@@ -100,9 +100,9 @@ namespace IxreRixSettingsWPFControls
 			}
 			if(_settingChangedTimer != null)
 			{
-				// Asks for one immediate run of the callback, so pending notifications are
-				// dispatched before disposal.
-				_settingChangedTimer.Change(0, Timeout.Infinite);
+				// Runs the callback once here, so pending notifications are dispatched before
+				// disposal.
+				OnSettingChangedTimer(null);
 				_settingChangedTimer.Dispose();
 				_settingChangedTimer = null;
 			}

@@ -273,6 +273,10 @@ namespace IxreRixSettingsWPFControls
 
 			try
 			{
+				// CLEAR PART: the previous rows go even when the new store has no settings or
+				// cannot be opened.
+				PART_StoreSettingsPanel.Children.Clear();
+
 				//Get store from eSettingSource
 				var store = GetStore();
 
@@ -283,9 +287,6 @@ namespace IxreRixSettingsWPFControls
 					store.GetSettingCount(out count);
 					if (count > 0)
 					{
-						// CLEAR PART
-						PART_StoreSettingsPanel.Children.Clear();
-
 						for (int i = 0; i < count; i++)
 						{
 							SytaDex.ISetting setting;
