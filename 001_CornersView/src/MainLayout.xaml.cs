@@ -142,7 +142,6 @@ namespace CornersView {
                 #endregion
                 #region "Value settings"
                 for (int i = 0; i < 5; i++) {
-                    Array_Levels[i] = new Levels();
                     Array_LevelCorners[i] = new LevelCorners();
                 }
                 // These are distances from the center to each outer-ring corner, all non-negative.
