@@ -28,8 +28,8 @@ namespace CornersView {
 		/// <summary>
 		/// Eleven positions for one axis: slot 0 is old and slot 10 is new.
 		/// </summary>
-		class CornerOffest {
-			public Point[] Arayy_OffestPoint = new Point[11];
+		class CornerOffset {
+			public Point[] Array_OffsetPoint = new Point[11];
 
 		}
 		/// <summary>
@@ -57,8 +57,8 @@ namespace CornersView {
 		private int RunIndex = -1;
 		BaseLayerPoints[] Array_BaseLayerPoints = new BaseLayerPoints[4];
 		LevelCorners[] Array_LevelCorners = new LevelCorners[5];
-		CornerOffest[] Array_CornerOffest = new CornerOffest[5];
-		Point[] Array_AnimationOffest = new Point[5];
+		CornerOffset[] Array_CornerOffset = new CornerOffset[5];
+		Point[] Array_AnimationOffset = new Point[5];
 		Levels[] Array_Levels = new Levels[5];
 		/// <summary>
 		/// Raw values last accepted. The getter returns this same array.
@@ -272,35 +272,34 @@ namespace CornersView {
 				Array_LevelCorners[i].CornerEachPoint = new Point((Array_LevelCorners[i].CornerStartPoint.X - Array_LevelCorners[i].CornerEndPoint.X) / 10, (Array_LevelCorners[i].CornerStartPoint.Y - Array_LevelCorners[i].CornerEndPoint.Y) / 10);
 			}
 			for (int i = 0; i < 5; i++) {
-				Array_CornerOffest[i] = new CornerOffest();
+				Array_CornerOffset[i] = new CornerOffset();
 				// In every branch slot 0 holds the old position and slot 10 the new one, and
 				// UIRefresh relies on that.
 				if (Array_Levels[i].Value < Array_Levels[i].RecordValue) {
-					Array_CornerOffest[i].Arayy_OffestPoint[0] = Array_LevelCorners[i].CornerEndPoint;
-					Array_CornerOffest[i].Arayy_OffestPoint[10] =  Array_LevelCorners[i].CornerStartPoint;
+					Array_CornerOffset[i].Array_OffsetPoint[0] = Array_LevelCorners[i].CornerEndPoint;
+					Array_CornerOffset[i].Array_OffsetPoint[10] =  Array_LevelCorners[i].CornerStartPoint;
 					for (int j = 1; j < 10; j++) {
-						// The multiplier reduces to 10 - j, giving End + (Start - End) * j / 10,
-						// so the point walks from the old, farther End at j = 0 toward the new
-						// Start at j = 10.
-						Array_CornerOffest[i].Arayy_OffestPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X - Array_LevelCorners[i].CornerEachPoint.X * (1 + 10 - 10 - j + 10 - 1), Array_LevelCorners[i].CornerStartPoint.Y - Array_LevelCorners[i].CornerEachPoint.Y * (1 + 10 - 10 - j + 10 - 1));
+						// Start - Each * (10 - j) is End + (Start - End) * j / 10, so the point
+						// walks from the old, farther End at j = 0 toward the new Start at j = 10.
+						Array_CornerOffset[i].Array_OffsetPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X - Array_LevelCorners[i].CornerEachPoint.X * (10 - j), Array_LevelCorners[i].CornerStartPoint.Y - Array_LevelCorners[i].CornerEachPoint.Y * (10 - j));
 					}
 				} else if (Array_Levels[i].Value > Array_Levels[i].RecordValue) {
-					Array_CornerOffest[i].Arayy_OffestPoint[0] = Array_LevelCorners[i].CornerStartPoint;
-					Array_CornerOffest[i].Arayy_OffestPoint[10] = Array_LevelCorners[i].CornerEndPoint;
+					Array_CornerOffset[i].Array_OffsetPoint[0] = Array_LevelCorners[i].CornerStartPoint;
+					Array_CornerOffset[i].Array_OffsetPoint[10] = Array_LevelCorners[i].CornerEndPoint;
 					for (int j = 1; j < 10; j++) {
-						// The multiplier reduces to j, giving Start + (End - Start) * j / 10,
-						// walking outward from the old Start. Example: Start.Y = cy - 75 and End.Y
+						// Start - Each * j is Start + (End - Start) * j / 10, walking outward
+						// from the old Start. Example: Start.Y = cy - 75 and End.Y
 						// = cy - 150 give a step of 7.5, so j = 4 lands on cy - 105.
-						Array_CornerOffest[i].Arayy_OffestPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X - Array_LevelCorners[i].CornerEachPoint.X * (0 + 1 + 10 - 1 - 0 - 10 + j), Array_LevelCorners[i].CornerStartPoint.Y - Array_LevelCorners[i].CornerEachPoint.Y * (0 + 1 + 10 - 1 - 0 - 10 + j));
+						Array_CornerOffset[i].Array_OffsetPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X - Array_LevelCorners[i].CornerEachPoint.X * j, Array_LevelCorners[i].CornerStartPoint.Y - Array_LevelCorners[i].CornerEachPoint.Y * j);
 					}
 				} else {
-					for (int j = 0; j < 10+1; j++) {
-						Array_CornerOffest[i].Arayy_OffestPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X, Array_LevelCorners[i].CornerStartPoint.Y);
+					for (int j = 0; j < 11; j++) {
+						Array_CornerOffset[i].Array_OffsetPoint[j] = new Point(Array_LevelCorners[i].CornerStartPoint.X, Array_LevelCorners[i].CornerStartPoint.Y);
 					}
 				}
 				// Every axis starts at its old position, so axes UIRefresh has not reached yet
 				// keep their previous place until their turn.
-				Array_AnimationOffest[i] = Array_CornerOffest[i].Arayy_OffestPoint[0];
+				Array_AnimationOffset[i] = Array_CornerOffset[i].Array_OffsetPoint[0];
 			}
 			ArrayBuffer[0] = new Levels();
 			// This bubble sort puts the largest Value first and copies fields instead of swapping
@@ -371,39 +370,39 @@ namespace CornersView {
 			// Rank 0 moves on frames 0-10, rank 1 on 6-16, rank 2 on 11-21, rank 3 on 16-26 and
 			// rank 4 on 21-31, each through all 11 slots. At most two axes move at once.
 			if (RunIndex >= 0 && RunIndex <= 5) {
-				Array_AnimationOffest[Array_Levels[0].Index] = Array_CornerOffest[Array_Levels[0].Index].Arayy_OffestPoint[RunIndex];
+				Array_AnimationOffset[Array_Levels[0].Index] = Array_CornerOffset[Array_Levels[0].Index].Array_OffsetPoint[RunIndex];
 			} else if (RunIndex >= 6 && RunIndex <= 10) {
-				Array_AnimationOffest[Array_Levels[0].Index] = Array_CornerOffest[Array_Levels[0].Index].Arayy_OffestPoint[RunIndex];
-				Array_AnimationOffest[Array_Levels[1].Index] = Array_CornerOffest[Array_Levels[1].Index].Arayy_OffestPoint[RunIndex - 6];
+				Array_AnimationOffset[Array_Levels[0].Index] = Array_CornerOffset[Array_Levels[0].Index].Array_OffsetPoint[RunIndex];
+				Array_AnimationOffset[Array_Levels[1].Index] = Array_CornerOffset[Array_Levels[1].Index].Array_OffsetPoint[RunIndex - 6];
 			} else if (RunIndex >= 11 && RunIndex <= 15) {
-				Array_AnimationOffest[Array_Levels[0].Index] = Array_CornerOffest[Array_Levels[0].Index].Arayy_OffestPoint[10];
-				Array_AnimationOffest[Array_Levels[1].Index] = Array_CornerOffest[Array_Levels[1].Index].Arayy_OffestPoint[RunIndex - 6];
-				Array_AnimationOffest[Array_Levels[2].Index] = Array_CornerOffest[Array_Levels[2].Index].Arayy_OffestPoint[RunIndex - 11];
+				Array_AnimationOffset[Array_Levels[0].Index] = Array_CornerOffset[Array_Levels[0].Index].Array_OffsetPoint[10];
+				Array_AnimationOffset[Array_Levels[1].Index] = Array_CornerOffset[Array_Levels[1].Index].Array_OffsetPoint[RunIndex - 6];
+				Array_AnimationOffset[Array_Levels[2].Index] = Array_CornerOffset[Array_Levels[2].Index].Array_OffsetPoint[RunIndex - 11];
 			} else if (RunIndex >= 16 && RunIndex <= 20) {
-				Array_AnimationOffest[Array_Levels[1].Index] = Array_CornerOffest[Array_Levels[1].Index].Arayy_OffestPoint[10];
-				Array_AnimationOffest[Array_Levels[2].Index] = Array_CornerOffest[Array_Levels[2].Index].Arayy_OffestPoint[RunIndex - 11];
-				Array_AnimationOffest[Array_Levels[3].Index] = Array_CornerOffest[Array_Levels[3].Index].Arayy_OffestPoint[RunIndex - 16];
+				Array_AnimationOffset[Array_Levels[1].Index] = Array_CornerOffset[Array_Levels[1].Index].Array_OffsetPoint[10];
+				Array_AnimationOffset[Array_Levels[2].Index] = Array_CornerOffset[Array_Levels[2].Index].Array_OffsetPoint[RunIndex - 11];
+				Array_AnimationOffset[Array_Levels[3].Index] = Array_CornerOffset[Array_Levels[3].Index].Array_OffsetPoint[RunIndex - 16];
 			} else if (RunIndex >= 21 && RunIndex <= 25) {
-				Array_AnimationOffest[Array_Levels[2].Index] = Array_CornerOffest[Array_Levels[2].Index].Arayy_OffestPoint[10];
-				Array_AnimationOffest[Array_Levels[3].Index] = Array_CornerOffest[Array_Levels[3].Index].Arayy_OffestPoint[RunIndex - 16];
-				Array_AnimationOffest[Array_Levels[4].Index] = Array_CornerOffest[Array_Levels[4].Index].Arayy_OffestPoint[RunIndex - 21];
+				Array_AnimationOffset[Array_Levels[2].Index] = Array_CornerOffset[Array_Levels[2].Index].Array_OffsetPoint[10];
+				Array_AnimationOffset[Array_Levels[3].Index] = Array_CornerOffset[Array_Levels[3].Index].Array_OffsetPoint[RunIndex - 16];
+				Array_AnimationOffset[Array_Levels[4].Index] = Array_CornerOffset[Array_Levels[4].Index].Array_OffsetPoint[RunIndex - 21];
 			} else if (RunIndex >= 26 && RunIndex <= 30) {
-				Array_AnimationOffest[Array_Levels[3].Index] = Array_CornerOffest[Array_Levels[3].Index].Arayy_OffestPoint[10];
-				Array_AnimationOffest[Array_Levels[4].Index] = Array_CornerOffest[Array_Levels[4].Index].Arayy_OffestPoint[RunIndex - 21];
+				Array_AnimationOffset[Array_Levels[3].Index] = Array_CornerOffset[Array_Levels[3].Index].Array_OffsetPoint[10];
+				Array_AnimationOffset[Array_Levels[4].Index] = Array_CornerOffset[Array_Levels[4].Index].Array_OffsetPoint[RunIndex - 21];
 			} else if (RunIndex == 31) {
-				Array_AnimationOffest[Array_Levels[4].Index] = Array_CornerOffest[Array_Levels[4].Index].Arayy_OffestPoint[10];
+				Array_AnimationOffset[Array_Levels[4].Index] = Array_CornerOffset[Array_Levels[4].Index].Array_OffsetPoint[10];
 			} else {
 				RunIndex = -1;
 			}
-			// Array_AnimationOffest is indexed by axis, not rank, so the outline always joins axes
+			// Array_AnimationOffset is indexed by axis, not rank, so the outline always joins axes
 			// 0 to 4 in order.
 			PathGeometry GeometryCorner = new PathGeometry(new System.Windows.Media.PathFigure[]{
-				new PathFigure(Array_AnimationOffest[0],new LineSegment[]{
-						new LineSegment(Array_AnimationOffest[1],true),
-						new LineSegment(Array_AnimationOffest[2],true),
-						new LineSegment(Array_AnimationOffest[3],true),
-						new LineSegment(Array_AnimationOffest[4],true),
-						new LineSegment(Array_AnimationOffest[0],true)
+				new PathFigure(Array_AnimationOffset[0],new LineSegment[]{
+						new LineSegment(Array_AnimationOffset[1],true),
+						new LineSegment(Array_AnimationOffset[2],true),
+						new LineSegment(Array_AnimationOffset[3],true),
+						new LineSegment(Array_AnimationOffset[4],true),
+						new LineSegment(Array_AnimationOffset[0],true)
 				},true)
 			});
 			DC.DrawGeometry(MaskBrush, new Pen(Brushes.White, 3), GeometryCorner);
