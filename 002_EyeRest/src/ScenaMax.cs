@@ -135,12 +135,12 @@ namespace EyeRest
 
         public void EnableStandardScene()
         {
-            previewScene = CurrentScene;
+            previousScene = CurrentScene;
             CurrentScene = SceneSelection.STANDARD;
 
             // Capture what is on screen only when leaving standard (unless the low-light ramp is
             // on) or custom. Leaving cinema, eye care or gaming keeps the earlier standard ramp.
-            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
+            if ((previousScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previousScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
 
             ResetFactoryDefault();
@@ -148,10 +148,10 @@ namespace EyeRest
 
         public void EnableCinemaScene()
         {
-            previewScene = CurrentScene;
+            previousScene = CurrentScene;
             CurrentScene = SceneSelection.CINEMA;
 
-            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
+            if ((previousScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previousScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
 
             // Cinema has no fixed ramp; the HDR timer drives it. Brightness then takes the level
@@ -160,15 +160,15 @@ namespace EyeRest
 
             // 明碼 Brightness Auto adjustment
             if (Brightness.IsEnabled == true)
-                Brightness.SetBrightness((int)(Brightness.BrightnessLevel[(int)(Brightness.BrightnessLevel.Length * 0.8 - 1)]));
+                Brightness.SetBrightness(Brightness.BrightnessLevel[(int)(Brightness.BrightnessLevel.Length * 0.8 - 1)]);
         }
 
         public void EnableEyeCareScene()
         {
-            previewScene = CurrentScene;
+            previousScene = CurrentScene;
             CurrentScene = SceneSelection.EYECARE;
 
-            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
+            if ((previousScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previousScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
             // HDR must stop before the fixed ramp is set, or its timer keeps calling
             // AdjustHdr.SetGamma.
@@ -179,15 +179,15 @@ namespace EyeRest
 
             // 明碼 Brightness Auto adjustment
             if (Brightness.IsEnabled == true)
-                Brightness.SetBrightness((int)(Brightness.BrightnessLevel[(int)(Brightness.BrightnessLevel.Length * 0.5 - 1)]));
+                Brightness.SetBrightness(Brightness.BrightnessLevel[(int)(Brightness.BrightnessLevel.Length * 0.5 - 1)]);
         }
 
         public void EnableGamingScene()
         {
-            previewScene = CurrentScene;
+            previousScene = CurrentScene;
             CurrentScene = SceneSelection.GAMING;
 
-            if ((previewScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previewScene == SceneSelection.CUSTOM)
+            if ((previousScene == SceneSelection.STANDARD && isLowLightEnabled == false) || previousScene == SceneSelection.CUSTOM)
                 GetGammaRamp(ref rampStandard);
             DisableDynamicHdr();
 
@@ -306,7 +306,7 @@ namespace EyeRest
             {
                 // Brightness is tracked only while standard is both the current and the previous
                 // scene, which includes startup.
-                if (CurrentScene == SceneSelection.STANDARD && previewScene == SceneSelection.STANDARD)
+                if (CurrentScene == SceneSelection.STANDARD && previousScene == SceneSelection.STANDARD)
                 {
                     // The ramp is rewritten only when brightness changes, not on every tick.
                     if (standardBrightness != Brightness.CurrentBrightness)
@@ -329,7 +329,7 @@ namespace EyeRest
                     }
                 }
                 // For custom, the brightness is only recorded; the ramp is left alone.
-                if (CurrentScene == SceneSelection.CUSTOM && (previewScene == SceneSelection.STANDARD || previewScene == SceneSelection.CUSTOM))
+                if (CurrentScene == SceneSelection.CUSTOM && (previousScene == SceneSelection.STANDARD || previousScene == SceneSelection.CUSTOM))
                 {
                     if (customBrightness != Brightness.CurrentBrightness)
                     {
@@ -392,7 +392,7 @@ namespace EyeRest
         /// <summary>
         /// Holds the scene active before the last switch.
         /// </summary>
-        SceneSelection previewScene = SceneSelection.STANDARD;
+        SceneSelection previousScene = SceneSelection.STANDARD;
         SceneSelection CurrentScene = SceneSelection.STANDARD;
 
         // 明碼
