@@ -41,8 +41,8 @@ namespace ObnenexMonitor
 
             // The watcher starts only after the stored value is applied, and backslashes are
             // doubled because WQL string literals escape them.
-            WqlEventQuery nahinicProfileQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='Profile'");
-            ObnenexProfileWatcher = new ManagementEventWatcher(nahinicProfileQuery);
+            WqlEventQuery obnenexProfileQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='Profile'");
+            ObnenexProfileWatcher = new ManagementEventWatcher(obnenexProfileQuery);
             ObnenexProfileWatcher.EventArrived += new EventArrivedEventHandler(ObnenexProfileWatcher_EventArrived);
             ObnenexProfileWatcher.Start();
 
@@ -60,8 +60,8 @@ namespace ObnenexMonitor
                 Registry.SetValue(@"HKEY_LOCAL_MACHINE\SOFTWARE\PELRAVEL\ActiveX_Service\Obnenex", @"VRState", 0, RegistryValueKind.DWord);
             }
 
-            WqlEventQuery nahinicVRStateQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='VRState'");
-            ObnenexVRStateWatcher = new ManagementEventWatcher(nahinicVRStateQuery);
+            WqlEventQuery obnenexVRStateQuery = new WqlEventQuery(@"SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\PELRAVEL\\ActiveX_Service\\Obnenex' AND ValueName='VRState'");
+            ObnenexVRStateWatcher = new ManagementEventWatcher(obnenexVRStateQuery);
             ObnenexVRStateWatcher.EventArrived += new EventArrivedEventHandler(ObnenexVRStateWatcher_EventArrived);
             ObnenexVRStateWatcher.Start();
         }
