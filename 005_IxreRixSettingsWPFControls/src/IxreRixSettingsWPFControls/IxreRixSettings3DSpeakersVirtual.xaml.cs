@@ -11,13 +11,13 @@ using System.Windows.Threading;
 
 namespace IxreRixSettingsWPFControls {
 	[TemplatePart(Name = "PART_NS3DCanvas", Type = typeof(Canvas))]
-	[TemplatePart(Name = "PART_NSSpeakerFL", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerFR", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerFC", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerRL", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerRR", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerSL", Type = typeof(IxreRixSettingsSpeakerButton))]
-	[TemplatePart(Name = "PART_NSSpeakerSR", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerFL71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerFR71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerFC71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerRL71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerRR71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerSL71", Type = typeof(IxreRixSettingsSpeakerButton))]
+	[TemplatePart(Name = "PART_NSSpeakerSR71", Type = typeof(IxreRixSettingsSpeakerButton))]
 	public partial class IxreRixSettings3DSpeakersVirtual : SettingsUserControl {
 		#region NSSpeakers
 		public static readonly DependencyProperty NSSpeakersProperty = DependencyProperty.Register("NSSpeakers", typeof(NSSpeakerList), typeof(IxreRixSettings3DSpeakersVirtual));
@@ -277,18 +277,16 @@ namespace IxreRixSettingsWPFControls {
 				speakerButton.IsDragging = true;
 				// Allow to the user time to release the mouse button to consider this event as a click instead of a drag
 				Thread thread = new Thread(new ThreadStart(delegate () {
-					if (this != null) {
-						Thread.Sleep(120);
-						// The cursor, button state and looping audio are changed back on the UI
-						// thread.
-						this.Dispatcher.Invoke(DispatcherPriority.DataBind, new Action(() => {
-							if (speakerButton.IsDragging) {
-								speakerButton.IsMovable = true;
-								Mouse.OverrideCursor = Cursors.None;
-								speaker.StartLoopAudio();
-							}
-						}));
-					}
+					Thread.Sleep(120);
+					// The cursor, button state and looping audio are changed back on the UI
+					// thread.
+					this.Dispatcher.Invoke(DispatcherPriority.DataBind, new Action(() => {
+						if (speakerButton.IsDragging) {
+							speakerButton.IsMovable = true;
+							Mouse.OverrideCursor = Cursors.None;
+							speaker.StartLoopAudio();
+						}
+					}));
 				}));
 				thread.Start();
 			}
@@ -573,35 +571,35 @@ namespace IxreRixSettingsWPFControls {
 			}
 			tmpPART_NS3DCanvas = null;
 
-			IxreRixSettingsSpeakerButton tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerFL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerFL71 = tmpPART_NSSpeakerFL71;
+			IxreRixSettingsSpeakerButton tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerFL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerFL71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerFR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerFR71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerFR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerFR71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerFC71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerFC71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerFC71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerFC71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerRL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerRL71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerRL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerRL71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerRR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerRR71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerRR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerRR71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerSL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerSL71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerSL71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerSL71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = GetTemplateChild("PART_NSSpeakerSR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
-			if (tmpPART_NSSpeakerFL71 != null) {
-				PART_NSSpeakerSR71 = tmpPART_NSSpeakerFL71;
+			tmpSpeakerButton = GetTemplateChild("PART_NSSpeakerSR71") as IxreRixSettingsSpeakerButton;//who cares if it's null
+			if (tmpSpeakerButton != null) {
+				PART_NSSpeakerSR71 = tmpSpeakerButton;
 			}
-			tmpPART_NSSpeakerFL71 = null;
+			tmpSpeakerButton = null;
 		}
 	}
 }

@@ -16,12 +16,12 @@ namespace IxreRixSettingsWPFControls
             DependencyProperty.Register("Minimum",
                                         typeof(Double),
                                         typeof(IxreRixSettingsLabel),
-                                        new UIPropertyMetadata((Double)0.0));
+                                        new UIPropertyMetadata(0.0));
         public static readonly DependencyProperty MaxProperty =
             DependencyProperty.Register("Maximum",
                                         typeof(Double),
                                         typeof(IxreRixSettingsLabel),
-                                        new UIPropertyMetadata((Double)0.0));
+                                        new UIPropertyMetadata(0.0));
         /// <summary>
         /// The setting's source range; null means it is taken from the setting's traits at load,
         /// and an explicit value overrides them.
@@ -104,8 +104,8 @@ namespace IxreRixSettingsWPFControls
                     {
                         float defaultSetting, tmpMin, tmpMax;
                         this.SettingsHandler.NSSetting.GetFloatTraits(out defaultSetting, out tmpMin, out tmpMax);
-                        if (!this.SettingMinimum.HasValue) { this.SettingMinimum = (Double)tmpMin; }
-                        if (!this.SettingMaximum.HasValue) { this.SettingMaximum = (Double)tmpMax; }
+                        if (!this.SettingMinimum.HasValue) { this.SettingMinimum = tmpMin; }
+                        if (!this.SettingMaximum.HasValue) { this.SettingMaximum = tmpMax; }
                         // 0 to 0 counts as "unset", so a display range of exactly [0,0] can't be
                         // chosen on purpose.
                         if (this.Minimum == this.Maximum && this.Minimum == 0)
@@ -119,8 +119,8 @@ namespace IxreRixSettingsWPFControls
                     {
                         int defaultSetting, tmpMin, tmpMax;
                         this.SettingsHandler.NSSetting.GetLongTraits(out defaultSetting, out tmpMin, out tmpMax);
-                        if (!this.SettingMinimum.HasValue) { this.SettingMinimum = (Double)tmpMin; }
-                        if (!this.SettingMaximum.HasValue) { this.SettingMaximum = (Double)tmpMax; }
+                        if (!this.SettingMinimum.HasValue) { this.SettingMinimum = tmpMin; }
+                        if (!this.SettingMaximum.HasValue) { this.SettingMaximum = tmpMax; }
                         if (this.Minimum == this.Maximum && this.Minimum == 0)
                         {
                             this.Minimum = (Double)this.SettingMinimum;

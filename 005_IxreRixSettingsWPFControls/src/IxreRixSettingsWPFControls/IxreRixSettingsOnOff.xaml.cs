@@ -166,15 +166,15 @@ namespace IxreRixSettingsWPFControls
             {
                 return;
             }
-            foreach (ISetting p2 in this.SettingsHandler.NSSettingList)
+            foreach (ISetting setting in this.SettingsHandler.NSSettingList)
             {
                 Boolean value;
-                p2.GetBoolSetting(out value);
+                setting.GetBoolSetting(out value);
                 // IsChecked.Value throws if the checkbox is in the indeterminate state.
                 Boolean chk = this.PART_CheckBox.IsChecked.Value;
                 if (value != chk)
                 {
-                    p2.SetBoolSetting(chk);
+                    setting.SetBoolSetting(chk);
                 }
             }
         }

@@ -94,13 +94,13 @@ namespace IxreRixSettingsWPFControls
 
             SytaDex.Control control = IxreRixSettingsControl.s_IxreRixSettings;
 
-            // We cannot cast this because of interface events
-            SytaDex.INotificationClient client = this as SytaDex.INotificationClient;
+            // this cannot be passed by ref, so it goes through a local
+            SytaDex.INotificationClient client = this;
 
             control.RegisterNotificationClient(ref client);
 
             // Registered once per load, as Unloaded unregisters once.
-            LoadApplocation();
+            LoadApplication();
             LoadProfiles();
 
 
@@ -110,8 +110,8 @@ namespace IxreRixSettingsWPFControls
         {
             SytaDex.Control control = IxreRixSettingsControl.s_IxreRixSettings;
 
-            // We cannot cast this because of interface events
-            SytaDex.INotificationClient client = this as SytaDex.INotificationClient;
+            // this cannot be passed by ref, so it goes through a local
+            SytaDex.INotificationClient client = this;
             
             control.UnregisterNotificationClient(ref client);
         }
@@ -206,7 +206,7 @@ namespace IxreRixSettingsWPFControls
             _bUpdateUI = false;
         }
 
-        private void LoadApplocation()
+        private void LoadApplication()
         {
             IApplication app = null;
             // The application ApplicationName names ("Default" unless it was set before loading),

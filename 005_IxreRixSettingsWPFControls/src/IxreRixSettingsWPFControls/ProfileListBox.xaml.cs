@@ -78,7 +78,6 @@ namespace IxreRixSettingsWPFControls
 
         static void OnProfileNameChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
-            var control = (ProfileListBox)d;
         }
 
         public IApplication Application
@@ -127,8 +126,8 @@ namespace IxreRixSettingsWPFControls
 
             SytaDex.Control control = IxreRixSettingsControl.s_IxreRixSettings;
 
-            // We cannot cast this because of interface events
-            SytaDex.INotificationClient client = this as SytaDex.INotificationClient;
+            // this cannot be passed by ref, so it goes through a local
+            SytaDex.INotificationClient client = this;
 
             control.RegisterNotificationClient(ref client);
 
@@ -140,8 +139,8 @@ namespace IxreRixSettingsWPFControls
         {
             SytaDex.Control control = IxreRixSettingsControl.s_IxreRixSettings;
 
-            // We cannot cast this because of interface events
-            SytaDex.INotificationClient client = this as SytaDex.INotificationClient;
+            // this cannot be passed by ref, so it goes through a local
+            SytaDex.INotificationClient client = this;
 
             control.UnregisterNotificationClient(ref client);
         }
@@ -280,8 +279,6 @@ namespace IxreRixSettingsWPFControls
 
         private void PART_ListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            var list = sender as ListBox;
-
             var items = e.AddedItems;
 
             for (int i = 0; i < items.Count; i++)

@@ -25,7 +25,6 @@ namespace IxreRixSettingsWPFControls
 
 		private static object CoerceSettingSource(DependencyObject d, object value)
 		{
-			var tt = (StoreSettingsPanel)d;
 			return value;
 		}
 
@@ -39,8 +38,7 @@ namespace IxreRixSettingsWPFControls
 			{
 				return true;
 			}
-			var vv = (SytaDex.EIxreRixSettingSource)value;
-			switch (vv)
+			switch ((SytaDex.EIxreRixSettingSource)value)
 			{
 				case SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceOperatingSystem:
 				case SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceProfile:
@@ -79,9 +77,9 @@ namespace IxreRixSettingsWPFControls
 		/// </summary>
 		private static object CoerceNSProfileId(DependencyObject d, object value)
 		{
-			var result = (StoreSettingsPanel)d;
-			if (result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceProfile
-				&& result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
+			var panel = (StoreSettingsPanel)d;
+			if (panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceProfile
+				&& panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
 			{
 				return Guid.Empty;
 			}
@@ -133,9 +131,9 @@ namespace IxreRixSettingsWPFControls
 		/// </summary>
 		private static object CoerceNSApplicationName(DependencyObject d, object value)
 		{
-			var result = (StoreSettingsPanel)d;
-			if (result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceApplication
-				&& result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
+			var panel = (StoreSettingsPanel)d;
+			if (panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceApplication
+				&& panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
 			{
 				return "Default";
 			}
@@ -167,9 +165,9 @@ namespace IxreRixSettingsWPFControls
 		/// </summary>
 		private static object CoerceNSDeviceId(DependencyObject d, object value)
 		{
-			var result = (StoreSettingsPanel)d;
-			if (result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceDevice
-				&& result._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
+			var panel = (StoreSettingsPanel)d;
+			if (panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceDevice
+				&& panel._ENSettingSource != SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceUnknown)
 			{
 				return Guid.Empty;
 			}
@@ -273,7 +271,7 @@ namespace IxreRixSettingsWPFControls
 
 			try
 			{
-				// CLEAR PART: the previous rows go even when the new store has no settings or
+				// The previous rows go even when the new store has no settings or
 				// cannot be opened.
 				PART_StoreSettingsPanel.Children.Clear();
 
@@ -297,8 +295,8 @@ namespace IxreRixSettingsWPFControls
 							setting.GetSetting(out eSetting);
 							setting.GetType(out type);
 							setting.GetState(out state);
-							SytaDex.EIxreRixSettingClass __class;
-							setting.GetClass(out __class);
+							SytaDex.EIxreRixSettingClass settingClass;
+							setting.GetClass(out settingClass);
 							SytaDex.EIxreRixSettingDevice device;
 							setting.GetDevice(out device);
 
@@ -307,7 +305,7 @@ namespace IxreRixSettingsWPFControls
 							// An Undefined NSTarget shows all three device kinds; any other
 							// NSTarget shows only settings of that device.
 							if (state
-								&& __class == SytaDex.EIxreRixSettingClass.eIxreRixSettingClassUser)
+								&& settingClass == SytaDex.EIxreRixSettingClass.eIxreRixSettingClassUser)
 							{
 								//Ignore not supported intentions
 								if (device == SytaDex.EIxreRixSettingDevice.eIxreRixSettingDeviceHeadphone
@@ -353,7 +351,7 @@ namespace IxreRixSettingsWPFControls
 																//Create On/Off Radio Button
 																setting.GetBoolSetting(out tempo);
 																IxreRixSettingsOnOff nsSetting = new IxreRixSettingsOnOff(true);
-																SetSettingtoUserControl(nsSetting, eSetting);
+																SetSettingToUserControl(nsSetting, eSetting);
 																nsSetting.Width = System.Double.NaN;
 																nsSetting.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
 																grid.Children.Add(nsSetting);
@@ -364,7 +362,7 @@ namespace IxreRixSettingsWPFControls
 															{
 																//Create TextBox
 																IxreRixSettingsTextBox nsSetting = new IxreRixSettingsTextBox(true);
-																SetSettingtoUserControl(nsSetting, eSetting);
+																SetSettingToUserControl(nsSetting, eSetting);
 																nsSetting.Width = System.Double.NaN;
 																nsSetting.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
 																grid.Children.Add(nsSetting);
@@ -378,7 +376,7 @@ namespace IxreRixSettingsWPFControls
 															{
 																//Create TextBox
 																IxreRixSettingsTextBox nsSetting = new IxreRixSettingsTextBox(true);
-																SetSettingtoUserControl(nsSetting, eSetting);
+																SetSettingToUserControl(nsSetting, eSetting);
 																nsSetting.Width = System.Double.NaN;
 																nsSetting.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
 																grid.Children.Add(nsSetting);
@@ -389,7 +387,7 @@ namespace IxreRixSettingsWPFControls
 															{
 																//Create TextBox
 																IxreRixSettingsTextBox nsSetting = new IxreRixSettingsTextBox(true);
-																SetSettingtoUserControl(nsSetting, eSetting);
+																SetSettingToUserControl(nsSetting, eSetting);
 																nsSetting.Width = System.Double.NaN;
 																nsSetting.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
 																grid.Children.Add(nsSetting);
@@ -402,7 +400,7 @@ namespace IxreRixSettingsWPFControls
 															{
 																//Create ArrayControl
 																FloatArrayControl nsSetting = new FloatArrayControl();
-																SetSettingtoUserControl(nsSetting, eSetting);
+																SetSettingToUserControl(nsSetting, eSetting);
 																nsSetting.HorizontalAlignment = System.Windows.HorizontalAlignment.Center;
 																grid.Children.Add(nsSetting);
 																System.Windows.Controls.Grid.SetColumn(nsSetting, 1);
@@ -456,14 +454,14 @@ namespace IxreRixSettingsWPFControls
 					}
 					break;
 				case SytaDex.EIxreRixSettingSource.eIxreRixSettingSourceDevice:
-					SytaDexExpert.IStore storex = null;
+					SytaDexExpert.IStore expertStore = null;
 					if (_NSDevice != null)
 					{
-						_NSDevice.OpenStore(out storex);
+						_NSDevice.OpenStore(out expertStore);
 					}
 					// The expert store is used through the base IStore interface. On a COM object
 					// this cast is an interface query, not a plain reference conversion.
-					result = (SytaDex.IStore)storex;
+					result = (SytaDex.IStore)expertStore;
 					break;
 			}
 
@@ -474,7 +472,7 @@ namespace IxreRixSettingsWPFControls
 		/// Profile and device rows also get the id, so each editor opens the same store the panel
 		/// listed. Application rows get only the setting. Unknown leaves the editor unbound.
 		/// </summary>
-		private void SetSettingtoUserControl(SettingsUserControl nsUserControl, SytaDex.EIxreRixSetting eSetting)
+		private void SetSettingToUserControl(SettingsUserControl nsUserControl, SytaDex.EIxreRixSetting eSetting)
 		{
 			switch (_ENSettingSource)
 			{
@@ -507,7 +505,6 @@ namespace IxreRixSettingsWPFControls
 			{
 				PART_StoreSettingsPanel = part;
 			}
-			part = null;
 		}
 	}
 }
