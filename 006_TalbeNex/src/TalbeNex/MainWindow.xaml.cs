@@ -37,8 +37,8 @@ namespace TalbeNex
             {
                 // Activation fails here or in the next calls when the component is not registered,
                 // which the catch turns into a message and closing the window.
-                Type SytaDexGUID = Type.GetTypeFromCLSID(new Guid("31A74994-D8D5-4882-907C-BC52171DF3CF"));
-                htcViveControl = (SytaDex.HTCViveControl)Activator.CreateInstance(SytaDexGUID);
+                Type htcViveControlType = Type.GetTypeFromCLSID(new Guid("31A74994-D8D5-4882-907C-BC52171DF3CF"));
+                htcViveControl = (SytaDex.HTCViveControl)Activator.CreateInstance(htcViveControlType);
                 htcViveNotificationClient = new CTestNotification(this, htcViveControl);
                 htcViveControl.RegisterNotificationClient(htcViveNotificationClient);
             }
@@ -59,7 +59,7 @@ namespace TalbeNex
 
             uint uiDeviceState = 0;
             htcViveControl.GetDeviceState(out uiDeviceState);
-            this.GlobalOnOffCheckBox.IsEnabled = (uiDeviceState == (uint)uiTargetDeviceState);
+            this.GlobalOnOffCheckBox.IsEnabled = (uiDeviceState == uiTargetDeviceState);
         }
 
         private void Window_Unloaded(object sender, RoutedEventArgs e)
@@ -74,7 +74,7 @@ namespace TalbeNex
             if (bUpdateUI) return;
             if (htcViveControl == null) return;
 
-            htcViveControl.SetGlobalSetting((int)1);
+            htcViveControl.SetGlobalSetting(1);
         }
 
         private void GlobalOnOffCheckBox_Unchecked(object sender, RoutedEventArgs e)
@@ -82,7 +82,7 @@ namespace TalbeNex
             if (bUpdateUI) return;
             if (htcViveControl == null) return;
 
-            htcViveControl.SetGlobalSetting((int)0);
+            htcViveControl.SetGlobalSetting(0);
         }
     }
 
