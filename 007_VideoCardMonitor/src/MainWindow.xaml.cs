@@ -130,24 +130,24 @@ namespace VideoCardMonitor
                         // later changes can be watched.
                         Microsoft.Win32.Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VRMode", 0, RegistryValueKind.DWord);
 
-                        int iEEventode = 0;
-                        iEEventode = Convert.ToInt32(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VGAMode", 0));
+                        int iVGAMode = 0;
+                        iVGAMode = Convert.ToInt32(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VGAMode", 0));
                         // VGAMode 0 means None, 1 OC, 2 Gaming and 3 Silent. Any other value,
                         // including a leftover 255, is reset to 0 and treated as None.
-                        if (iEEventode == 0)
+                        if (iVGAMode == 0)
                         {
                             Microsoft.Win32.Registry.SetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VGAMode", 0, RegistryValueKind.DWord);
                             Fun_VGA.Set_None_Mode(false);
                         }
-                        else if (iEEventode == 1)
+                        else if (iVGAMode == 1)
                         {
                             Fun_VGA.Set_OC_Mode(false);
                         }
-                        else if (iEEventode == 2)
+                        else if (iVGAMode == 2)
                         {
                             Fun_VGA.Set_Gaming_Mode(false);
                         }
-                        else if (iEEventode == 3)
+                        else if (iVGAMode == 3)
                         {
                             Fun_VGA.Set_Silent_Mode(false);
                         }
@@ -166,8 +166,8 @@ namespace VideoCardMonitor
                         Fun_VGA.bVGA_FanMonitor = true;
                     }
                     
-                    WqlEventQuery QueryVGAMode = new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\PELRAVEL\\\\ActiveX_Service\\\\" + App.sAppTitleName + "' AND ValueName='VRMode'");
-                    VRModeWatcher = new ManagementEventWatcher(QueryVGAMode);
+                    WqlEventQuery QueryVRMode = new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\PELRAVEL\\\\ActiveX_Service\\\\" + App.sAppTitleName + "' AND ValueName='VRMode'");
+                    VRModeWatcher = new ManagementEventWatcher(QueryVRMode);
                     VRModeWatcher.EventArrived += new EventArrivedEventHandler(VRModeWatcher_EventArrived);
                     VRModeWatcher.Start();                    
                 }
@@ -175,8 +175,8 @@ namespace VideoCardMonitor
 
             // Created outside the support checks, so writing VGAMode 255 can close the tool even
             // on an unsupported card or in debug mode.
-            WqlEventQuery QueryVEventode = new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\PELRAVEL\\\\ActiveX_Service\\\\" + App.sAppTitleName + "' AND ValueName='VGAMode'");
-            VgaModeWatcher = new ManagementEventWatcher(QueryVEventode);
+            WqlEventQuery QueryVGAMode = new WqlEventQuery("SELECT * FROM RegistryValueChangeEvent WHERE Hive='HKEY_LOCAL_MACHINE' AND KeyPath='SOFTWARE\\\\PELRAVEL\\\\ActiveX_Service\\\\" + App.sAppTitleName + "' AND ValueName='VGAMode'");
+            VgaModeWatcher = new ManagementEventWatcher(QueryVGAMode);
             VgaModeWatcher.EventArrived += new EventArrivedEventHandler(VgaModeWatcher_EventArrived);
             VgaModeWatcher.Start();             
         }
@@ -287,21 +287,21 @@ namespace VideoCardMonitor
             iVRMode = Convert.ToInt32(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VRMode", 0));
             if (iVRMode == 0)
             {
-                int iEEventode = 0;
-                iEEventode = Convert.ToInt32(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VGAMode", 0));
-                if (iEEventode == 0)
+                int iVGAMode = 0;
+                iVGAMode = Convert.ToInt32(Microsoft.Win32.Registry.GetValue("HKEY_LOCAL_MACHINE\\SOFTWARE\\PELRAVEL\\ActiveX_Service\\" + App.sAppTitleName, "VGAMode", 0));
+                if (iVGAMode == 0)
                 {
                     Fun_VGA.Set_None_Mode(false);
                 }
-                else if (iEEventode == 1)
+                else if (iVGAMode == 1)
                 {
                     Fun_VGA.Set_OC_Mode(false);
                 }
-                else if (iEEventode == 2)
+                else if (iVGAMode == 2)
                 {
                     Fun_VGA.Set_Gaming_Mode(false);
                 }
-                else if (iEEventode == 3)
+                else if (iVGAMode == 3)
                 {
                     Fun_VGA.Set_Silent_Mode(false);
                 }
@@ -369,12 +369,12 @@ namespace VideoCardMonitor
         /// Fan-stop on means the monitor stops driving the fan. This pairing matches the VR
         /// handler.
         /// </summary>
-        private void Zero_Forzr_Enable_Click(object sender, RoutedEventArgs e)
+        private void Zero_Frozr_Enable_Click(object sender, RoutedEventArgs e)
         {
             Fun_VGA.Set_ZeroFrozr(true);
             Fun_VGA.bVGA_FanMonitor = false;
         }
-        private void Zero_Forzr_Disable_Click(object sender, RoutedEventArgs e)
+        private void Zero_Frozr_Disable_Click(object sender, RoutedEventArgs e)
         {
             Fun_VGA.Set_ZeroFrozr(false);
             Fun_VGA.bVGA_FanMonitor = true;
