@@ -186,12 +186,12 @@ namespace IxreRixSettingsWPFControls
         private void UpdateCheckBox()
         {
             Boolean value = this.PART_CheckBox.IsChecked.Value;
-            Boolean value2;
-            this.SettingsHandler.NSSetting.GetBoolSetting(out value2);
-            if (value != value2)
+            Boolean bSetting;
+            this.SettingsHandler.NSSetting.GetBoolSetting(out bSetting);
+            if (value != bSetting)
             {
                 this.SettingsHandler.IsMuted = true;
-                this.PART_CheckBox.IsChecked = value2;
+                this.PART_CheckBox.IsChecked = bSetting;
                 this.SettingsHandler.IsMuted = false;
             }
         }
