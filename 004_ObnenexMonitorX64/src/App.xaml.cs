@@ -72,7 +72,7 @@ namespace ObnenexMonitor
             return null;
         }
 
-        public static void RegistryWriteValue(RegistryHive hKey, string sRegPath, string sValueName, object sResult,
+        public static void RegistryWriteValue(RegistryHive hKey, string sRegPath, string sValueName, object oValue,
             RegistryView hKeyView = RegistryView.Default)
         {
             try
@@ -80,7 +80,7 @@ namespace ObnenexMonitor
                 using (RegistryKey RootHKey = RegistryKey.OpenBaseKey(hKey, hKeyView))
                 using (RegistryKey MyKey = RootHKey.CreateSubKey(sRegPath))
                 {
-                    if (MyKey != null) MyKey.SetValue(sValueName, sResult);
+                    if (MyKey != null) MyKey.SetValue(sValueName, oValue);
                 }
             }
             catch
