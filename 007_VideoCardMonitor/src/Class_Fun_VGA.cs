@@ -329,11 +329,11 @@ namespace VideoCardMonitor
                 // not catch.
                 using (ManagementObjectSearcher searcher = new ManagementObjectSearcher("root\\CIMV2", "SELECT * FROM Win32_VideoController"))
                 using (ManagementObjectCollection collection = searcher.Get())
-                foreach (ManagementObject share in collection)
+                foreach (ManagementObject videoController in collection)
                 {                  
                     WMI_VGA Temp_VGA = default(WMI_VGA);
-                    Temp_VGA.Name = share["Name"].ToString();
-                    Temp_VGA.PNPDeviceID = share["PNPDeviceID"].ToString();
+                    Temp_VGA.Name = videoController["Name"].ToString();
+                    Temp_VGA.PNPDeviceID = videoController["PNPDeviceID"].ToString();
 
                     // PNPDeviceID has the form "PCI\VEN_xxxx&DEV_xxxx&SUBSYS_ssssvvvv&...": the
                     // four characters after "VEN_" and "DEV_" are taken, and the eight after
